@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Runtime.Remoting.Contexts;
 using System.Text;
 using System.Linq;
 using System.Net;
@@ -436,6 +435,7 @@ namespace WLTNTNLModel
             delivery.addressLine1 = shipmentRequest.Address1;
             delivery.addressLine2 = shipmentRequest.Address2;
             delivery.addressLine3 = shipmentRequest.Address3;
+            delivery.town = shipmentRequest.City;
             delivery.province = shipmentRequest.State;
             delivery.postcode = shipmentRequest.Zip;
             delivery.country = shipmentRequest.Country.Value;

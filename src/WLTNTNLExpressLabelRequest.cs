@@ -436,4 +436,423 @@ namespace WLTNTNLModel
             }
         }
     }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentDelivery
+    {
+
+        private string nameField;
+
+        private string addressLine1Field;
+
+        private string addressLine2Field;
+
+        private string addressLine3Field;
+
+        private string townField;
+
+        private string provinceField;
+
+        private string postcodeField;
+
+        private string countryField;
+
+        public string name
+        {
+            get
+            {
+                return this.nameField;
+            }
+            set
+            {
+                this.nameField = value;
+            }
+        }
+
+        public string addressLine1
+        {
+            get
+            {
+                return this.addressLine1Field;
+            }
+            set
+            {
+                this.addressLine1Field = value;
+            }
+        }
+
+        public string addressLine2
+        {
+            get
+            {
+                return this.addressLine2Field;
+            }
+            set
+            {
+                this.addressLine2Field = value;
+            }
+        }
+
+        public string addressLine3
+        {
+            get
+            {
+                return this.addressLine3Field;
+            }
+            set
+            {
+                this.addressLine3Field = value;
+            }
+        }
+
+        public string town
+        {
+            get
+            {
+                return this.townField;
+            }
+            set
+            {
+                this.townField = value;
+            }
+        }
+
+        public string province
+        {
+            get
+            {
+                return this.provinceField;
+            }
+            set
+            {
+                this.provinceField = value;
+            }
+        }
+
+        public string postcode
+        {
+            get
+            {
+                return this.postcodeField;
+            }
+            set
+            {
+                this.postcodeField = value;
+            }
+        }
+
+        public string country
+        {
+            get
+            {
+                return this.countryField;
+            }
+            set
+            {
+                this.countryField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentProduct
+    {
+
+        private string lineOfBusinessField;
+
+        private string groupIdField;
+
+        private string subGroupIdField;
+
+        private string idField;
+
+        private string typeField;
+
+        private string optionField;
+
+        public string lineOfBusiness
+        {
+            get
+            {
+                return this.lineOfBusinessField;
+            }
+            set
+            {
+                this.lineOfBusinessField = value;
+            }
+        }
+
+        public string groupId
+        {
+            get
+            {
+                return this.groupIdField;
+            }
+            set
+            {
+                this.groupIdField = value;
+            }
+        }
+
+        public string subGroupId
+        {
+            get
+            {
+                return this.subGroupIdField;
+            }
+            set
+            {
+                this.subGroupIdField = value;
+            }
+        }
+
+        public string id
+        {
+            get
+            {
+                return this.idField;
+            }
+            set
+            {
+                this.idField = value;
+            }
+        }
+
+        public string type
+        {
+            get
+            {
+                return this.typeField;
+            }
+            set
+            {
+                this.typeField = value;
+            }
+        }
+
+        public string option
+        {
+            get
+            {
+                return this.optionField;
+            }
+            set
+            {
+                this.optionField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentAccount
+    {
+
+        private string accountNumberField;
+
+        private string accountCountryField;
+
+        public string accountNumber
+        {
+            get
+            {
+                return this.accountNumberField;
+            }
+            set
+            {
+                this.accountNumberField = value;
+            }
+        }
+
+        public string accountCountry
+        {
+            get
+            {
+                return this.accountCountryField;
+            }
+            set
+            {
+                this.accountCountryField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentPieceLine
+    {
+
+        private string identifierField;
+
+        private string goodsDescriptionField;
+
+        private labelRequestConsignmentPieceLinePieceMeasurements pieceMeasurementsField;
+
+        private labelRequestConsignmentPieceLinePieces[] piecesField;
+
+        public string identifier
+        {
+            get
+            {
+                return this.identifierField;
+            }
+            set
+            {
+                this.identifierField = value;
+            }
+        }
+
+        public string goodsDescription
+        {
+            get
+            {
+                return this.goodsDescriptionField;
+            }
+            set
+            {
+                this.goodsDescriptionField = value;
+            }
+        }
+
+        public labelRequestConsignmentPieceLinePieceMeasurements pieceMeasurements
+        {
+            get
+            {
+                return this.pieceMeasurementsField;
+            }
+            set
+            {
+                this.pieceMeasurementsField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute("pieces")]
+        public labelRequestConsignmentPieceLinePieces[] pieces
+        {
+            get
+            {
+                return this.piecesField;
+            }
+            set
+            {
+                this.piecesField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentPieceLinePieceMeasurements
+    {
+
+        private string lengthField;
+
+        private string widthField;
+
+        private string heightField;
+
+        private string weightField;
+
+        public string length
+        {
+            get
+            {
+                return this.lengthField;
+            }
+            set
+            {
+                this.lengthField = value;
+            }
+        }
+
+        public string width
+        {
+            get
+            {
+                return this.widthField;
+            }
+            set
+            {
+                this.widthField = value;
+            }
+        }
+
+        public string height
+        {
+            get
+            {
+                return this.heightField;
+            }
+            set
+            {
+                this.heightField = value;
+            }
+        }
+
+        public string weight
+        {
+            get
+            {
+                return this.weightField;
+            }
+            set
+            {
+                this.weightField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class labelRequestConsignmentPieceLinePieces
+    {
+
+        private string sequenceNumbersField;
+
+        private string pieceReferenceField;
+
+        public string sequenceNumbers
+        {
+            get
+            {
+                return this.sequenceNumbersField;
+            }
+            set
+            {
+                this.sequenceNumbersField = value;
+            }
+        }
+
+        public string pieceReference
+        {
+            get
+            {
+                return this.pieceReferenceField;
+            }
+            set
+            {
+                this.pieceReferenceField = value;
+            }
+        }
+    }
 }

@@ -99,5 +99,27 @@ namespace WLTNTNLModel
             var attribute = System.Attribute.GetCustomAttributes(source.GetType().GetField(source.ToString())).OfType<System.ComponentModel.DescriptionAttribute>().ToArray();
             return attribute.Length > 0 ? attribute[0].Description : source.ToString();
         }
+
+        /// <summary>
+        /// The value as an int: text is parsed, anything else converted; what does not convert
+        /// gives 0.
+        /// </summary>
+        internal static int ToInt(this object value)
+        {
+            int result;
+            if (value is string)
+            {
+                int.TryParse((string)value, out result);
+                return result;
+            }
+            try
+            {
+                return System.Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (System.Exception)
+            {
+                return 0;
+            }
+        }
     }
 }

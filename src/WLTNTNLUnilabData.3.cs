@@ -1,11 +1,6 @@
 using System.Xml.Serialization;
-using WLEntityModel.Entity;
 using WLException;
-using WLHelper.XmlHelper;
-using WLModel.Entity;
-using WLModel.Interface;
-using WLModel.Interface.ULData;
-using WLModel.Model;
+using WLXmlWrapper;
 
 namespace WLTNTNLModel
 {

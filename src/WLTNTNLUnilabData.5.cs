@@ -1,4 +1,3 @@
-using WLEnumerator;
 using WLXmlWrapper;
 using WLCrossCutting;
 

@@ -19,8 +19,9 @@ namespace WLTNTNLModel
             _genericData = WLHttpContext.GetOrResolveItem<WLTNTNLGenericData>(true);
             _tntLabel = WLContext.WLHttpContext.GetOrResolveItem<TNTLabel>(true);
             // The ProgID is resolved on every construction, even when the shared engine already
-            // exists; it is only used for the first instance.
-            Type t = Type.GetTypeFromProgID("UniCom32.Unilab");
+            // exists; it is only used for the first instance. Where no COM class is registered,
+            // the managed UniCom32.Unilab class is taken.
+            Type t = Type.GetTypeFromProgID("UniCom32.Unilab") ?? Type.GetType("UniCom32.Unilab, UniCom32");
             if (unilab == null)
             {
                 unilab = Activator.CreateInstance(t);
