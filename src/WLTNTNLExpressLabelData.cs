@@ -269,9 +269,8 @@ namespace WLTNTNLModel
             // string length for non-ASCII text.
             byte[] bytearraygeneratedlabel = Encoding.Default.GetBytes(postdata);
             getRequest.Method = "POST";
-            // ContentLength counts characters rather than bytes, so it matches the body only for
-            // single-byte text.
-            getRequest.ContentLength = postdata.Length;
+            // ContentLength counts the encoded bytes, so it matches the body for non-ASCII text too.
+            getRequest.ContentLength = bytearraygeneratedlabel.Length;
             getRequest.ContentType = "text/xml";
             getRequest.Credentials = new NetworkCredential(_genericData.userName, _genericData.sitePassword);
             Stream newStream = getRequest.GetRequestStream(); //open connection
