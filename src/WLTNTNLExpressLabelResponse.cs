@@ -192,22 +192,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentPieceLabelDataWeightDisplay
     {
 
-        private string codeField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string code
-        {
-            get
-            {
-                return this.codeField;
-            }
-            set
-            {
-                this.codeField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -231,22 +216,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentPieceLabelDataBarcode
     {
 
-        private string symbologyField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string symbology
-        {
-            get
-            {
-                return this.symbologyField;
-            }
-            set
-            {
-                this.symbologyField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -754,22 +724,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentConsignmentLabelDataProduct
     {
 
-        private string idField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string id
-        {
-            get
-            {
-                return this.idField;
-            }
-            set
-            {
-                this.idField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -793,22 +748,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentConsignmentLabelDataOption
     {
 
-        private string idField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string id
-        {
-            get
-            {
-                return this.idField;
-            }
-            set
-            {
-                this.idField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -832,22 +772,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentConsignmentLabelDataMarketDisplay
     {
 
-        private string codeField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string code
-        {
-            get
-            {
-                return this.codeField;
-            }
-            set
-            {
-                this.codeField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -871,22 +796,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentConsignmentLabelDataTransportDisplay
     {
 
-        private string codeField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string code
-        {
-            get
-            {
-                return this.codeField;
-            }
-            set
-            {
-                this.codeField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
@@ -934,22 +844,7 @@ namespace WLTNTNLModel
     public class labelResponseConsignmentConsignmentLabelDataXrayDisplay
     {
 
-        private string codeField;
-
         private string ValueField;
-
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string code
-        {
-            get
-            {
-                return this.codeField;
-            }
-            set
-            {
-                this.codeField = value;
-            }
-        }
 
         [System.Xml.Serialization.XmlTextAttribute()]
         public string Value
