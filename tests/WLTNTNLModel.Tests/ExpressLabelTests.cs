@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using WLException;
@@ -15,25 +12,9 @@ namespace WLTNTNLModel.Tests
     {
         public ExpressLabelServiceFixture()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = Samples.FreePort();
             new Thread(() => ExpressLabelService.Program.Main(new[] { Port.ToString(), "tntuser", "tntsecret" })) { IsBackground = true }.Start();
-            for (int attempt = 0; attempt < 100; attempt++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", Port))
-                    {
-                        return;
-                    }
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(50);
-                }
-            }
+            Samples.WaitForPort(Port);
         }
 
         public int Port { get; private set; }
@@ -57,18 +38,13 @@ namespace WLTNTNLModel.Tests
             return Samples.Run("ship", request, data);
         }
 
-        private static string Label(XElement response)
-        {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(response.Get("ShipLabel").Value));
-        }
-
         [Fact]
         public void ShipRendersTheExpressLabelFromTheServicesAnswer()
         {
             XElement response = Ship(Samples.Load("ship-express-request.xml"));
 
             Assert.Equal("300000009", response.Get("MasterTrack").Value);
-            string label = Label(response);
+            string label = Samples.Label(response);
             Assert.Contains("^FDTNT EXPRESS^FS", label);
             Assert.Contains("^FDDestinationDepotCode: DE10^FS", label);
             Assert.Contains("^FDTransitDepotCode: NLHUB^FS", label);
@@ -95,7 +71,7 @@ namespace WLTNTNLModel.Tests
             request.Get("City").Value = "Köln";
             request.Get("Zip").Value = "50667";
 
-            Assert.Contains("^FDdTown: Köln^FS", Label(Ship(request)));
+            Assert.Contains("^FDdTown: Köln^FS", Samples.Label(Ship(request)));
         }
     }
 }

@@ -2,10 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 
@@ -20,30 +17,18 @@ namespace WLTNTNLModel.Tests
         {
             Root = Path.Combine(Path.GetTempPath(), "tntnl-ftp-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Root, "in"));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = Samples.FreePort();
             server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + Port + " -w -d " + Root + " -u tnt -P tntpass")
             {
                 RedirectStandardError = true,
                 RedirectStandardOutput = true,
             });
-            for (int attempt = 0; attempt < 100; attempt++)
+            server.BeginErrorReadLine();
+            server.BeginOutputReadLine();
+            if (!Samples.WaitForPort(Port))
             {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", Port))
-                    {
-                        return;
-                    }
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(50);
-                }
+                throw new InvalidOperationException("The FTP server (/usr/bin/python3 -m pyftpdlib) did not start.");
             }
-            throw new InvalidOperationException("The FTP server did not start: " + server.StandardError.ReadToEnd());
         }
 
         public string Root { get; private set; }

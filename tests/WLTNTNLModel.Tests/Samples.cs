@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Xml.Linq;
 using WLTNTNLExample;
 using Xunit;
@@ -34,6 +38,41 @@ namespace WLTNTNLModel.Tests
         public static double Number(this XContainer element, string name)
         {
             return double.Parse(element.Get(name).Value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The printer text of the first carrier label under the element.</summary>
+        public static string Label(XContainer element)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(element.Get("ShipLabel").Value));
+        }
+
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>Whether a server answers on the port of 127.0.0.1 within five seconds.</summary>
+        public static bool WaitForPort(int port)
+        {
+            for (int attempt = 0; attempt < 100; attempt++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                    {
+                        return true;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+            return false;
         }
     }
 }

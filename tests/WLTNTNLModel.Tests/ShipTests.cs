@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using System.Xml.Linq;
 using WLException;
 using Xunit;
@@ -19,11 +18,6 @@ namespace WLTNTNLModel.Tests
             return data;
         }
 
-        private static string Label(XElement package)
-        {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(package.Element("ShipLabel").Value));
-        }
-
         [Fact]
         public void ShipGivesTrackingNumberChargesAndTheRoutedBbsLabel()
         {
@@ -33,7 +27,7 @@ namespace WLTNTNLModel.Tests
             Assert.Equal("DE10", ship.Get("Destination").Value);
             XElement package = ship.Get("Package");
             Assert.Equal(55, package.Get("Published").Number("Base"));
-            string label = Label(package);
+            string label = Samples.Label(package);
             Assert.StartsWith("^XA", label);
             Assert.Contains("^FDConnoteNumber: 100000003^FS", label);
             Assert.Contains("^BCN,100,Y,N,N^FD100000003001001^FS", label);
@@ -54,7 +48,7 @@ namespace WLTNTNLModel.Tests
 
             Assert.All(packages, p => Assert.Equal("100000003", p.Element("TrackingNumber").Value));
             Assert.Null(packages[0].Element("ShipLabel"));
-            Assert.Contains("PieceNumber: 02", Label(packages[1]));
+            Assert.Contains("PieceNumber: 02", Samples.Label(packages[1]));
         }
 
         [Theory]
@@ -108,7 +102,7 @@ namespace WLTNTNLModel.Tests
 
             XElement package = Samples.Run("ship", request).Get("Package");
 
-            string label = Label(package);
+            string label = Samples.Label(package);
             Assert.Contains("^FDSortHazardCode: HAZ^FS", label);
             Assert.Contains("^FDOptionDescription1: DI HZ^FS", label);
             Assert.Contains("^FDUNCode: UN NUMBER:1845^FS", label);
