@@ -1028,6 +1028,10 @@ namespace WLTNTNLModel
                     throw new WLErrorException(WLTNTNLErrorCode.ErrorZoneNotServe, true, WLLogSource.GenericLibraryExecuteRate);
                 }
             }
+            catch (WLErrorException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 if (ex.Message.Contains("Invalid object name") || ex.Message.Contains("Sequence contains no elements"))

@@ -94,6 +94,9 @@ namespace WLTNTNLModel.Tests
             var noBand = Assert.Throws<WLErrorException>(() => Samples.Run("rate", Request(r => r.Get("ActualWeight").Value = "100")));
             Assert.Equal(WLTNTNLErrorCode.ErrorRateUnitNotFound, noBand.Message);
 
+            var notServed = Assert.Throws<WLErrorException>(() => Samples.Run("rate", Request(r => r.Get("Country").Value = "JP")));
+            Assert.Equal(WLTNTNLErrorCode.ErrorZoneNotServe, notServed.Message);
+
             var noDestination = Assert.Throws<WLErrorException>(() => Samples.Run("rate", Request(r => { r.Get("City").Value = ""; r.Get("State").Value = ""; r.Get("Zip").Value = ""; })));
             Assert.Equal(WLTNTNLErrorCode.ErrorMissingCityStateZip, noDestination.Message);
 
