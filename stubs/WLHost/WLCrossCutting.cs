@@ -10,7 +10,6 @@ using System.Net;
 using System.Text;
 using WLContext;
 using WLEnumerators;
-using WLException;
 using WLInterfaces;
 using WLWebRequestXml;
 using WLXmlWrapper;

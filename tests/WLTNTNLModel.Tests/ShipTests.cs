@@ -51,6 +51,15 @@ namespace WLTNTNLModel.Tests
             Assert.Contains("PieceNumber: 02", Samples.Label(packages[1]));
         }
 
+        [Fact]
+        public void VoidRunsItsEmptyFlowsAndReturnsTheEmptyResponse()
+        {
+            XElement ship = Samples.Run("void", Samples.Load("ship-request.xml")).Get("Ship");
+
+            Assert.Empty(ship.Elements("Package"));
+            Assert.Null(ship.Element("MasterTrack"));
+        }
+
         [Theory]
         [InlineData("10000002", "100000025")]
         [InlineData("10000014", "100000140")]
