@@ -1,4 +1,4 @@
-// Stand-in for the host's WLEnumerators library: the enums and constants the module reads.
+// Stand-in for the host's WLEnumerators library: the enums the module reads.
 // Own code, written from what the module calls.
 using System.ComponentModel;
 
