@@ -184,8 +184,8 @@ namespace WLTNTNLModel
         {
             List<WLEdiArticleDetails> articleDetailsList = new List<WLEdiArticleDetails>();
             // Rows that share commodity, description, package, weight unit, origin country and
-            // reference are merged into one article. Declared value, unit price, weights and
-            // quantity are summed; for example two rows with unit price 5 give 10.
+            // reference are merged into one article. Declared value, weights and quantity are
+            // summed, and the unit price is averaged; for example two rows with unit price 5 give 5.
             var articleDetails = dataAccess.GetLinqSource<VwTNTEdiArticleDetail>()
                 .Where(articleDetail => articleDetail.PackageId == packageId.ToString())
                 .GroupBy(articleDetail =>
@@ -202,7 +202,7 @@ namespace WLTNTNLModel
                         {
                             Description = g.Key.Description,
                             DeclaredValue = g.Sum(x => x.DeclaredValue),
-                            UnitPrice = g.Sum(x => x.UnitPrice),
+                            UnitPrice = g.Average(x => x.UnitPrice),
                             Weight = g.Sum(x => x.Weight),
                             Quantity = g.Sum(x => x.Quantity),
                             PackageId = g.Key.PackageId,
@@ -341,7 +341,7 @@ namespace WLTNTNLModel
 
         /// <summary>
         /// If the service code contains "G" anywhere, the division becomes "G" and the code loses
-        /// its first character, so "G15" becomes "15". Otherwise the division comes from the
+        /// that "G", so "G15" becomes "15". Otherwise the division comes from the
         /// carrier account's TNT NL record, and stays empty if there is none.
         /// </summary>
         private string GetDivisionCodeAndServiceCode(int serviceId, out string serviceCode)
@@ -352,7 +352,7 @@ namespace WLTNTNLModel
             if (serviceCode.Contains("G"))
             {
                 divisionCode = "G";
-                serviceCode = serviceCode.Substring(1, serviceCode.Length - 1);
+                serviceCode = serviceCode.Remove(serviceCode.IndexOf("G"), 1);
             }
             else
             {
@@ -469,7 +469,7 @@ namespace WLTNTNLModel
         /// <summary>
         /// Looks up the receiver country in the EC table. A country with no rows counts as outside
         /// the EU. Otherwise the result is true unless a row's exception city matches the receiver
-        /// city, or one of the FR-only checks below applies.
+        /// city, the FR-only zip check below applies, or the country is one of the listed non-EU ones.
         /// </summary>
         private bool IsOriginInEU(VwTNTEdiShipDetail shipDetail)
         {
@@ -506,15 +506,14 @@ namespace WLTNTNLModel
                         {
                             organEu = false;
                         }
-                        // This country-code list is reached only inside the FR branch, and there
-                        // the country code is always "FR".
-                        if (organEu)
+                    }
+                    // These countries have rows in the EC table but count as outside the EU.
+                    if (organEu)
+                    {
+                        var countryCode = shipDetail.ReceiverCountry.ToUpper();
+                        if (countryCode == "NO" || countryCode == "CH" || countryCode == "GB3" || countryCode == "AX" || countryCode == "IC")
                         {
-                            var countryCode = shipDetail.ReceiverCountry.ToUpper();
-                            if (countryCode == "NO" || countryCode == "CH" || countryCode == "GB3" || countryCode == "AX" || countryCode == "IC")
-                            {
-                                organEu = false;
-                            }
+                            organEu = false;
                         }
                     }
 

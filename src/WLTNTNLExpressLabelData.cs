@@ -79,8 +79,12 @@ namespace WLTNTNLModel
                 string tntExpressLabelData = GetExpressLabelData(tntnlExpressLabelRequest);
 
                 // The response is parsed through the context's labelResponse instance; a null
-                // result fails at the brokenRules check below.
+                // result fails with the service's reply as its message.
                 labelResponse tntExpressLabelResponse = (labelResponse)_expressLabelResponse.Deserialize(tntExpressLabelData);
+                if (tntExpressLabelResponse == null)
+                {
+                    throw new Exception(tntExpressLabelData);
+                }
 
                 if (shipmentRequest.DebugFlag == WLTNTNLConstant.TRUE && tntExpressLabelResponse != null)
                 {
@@ -276,10 +280,12 @@ namespace WLTNTNLModel
             Stream newStream = getRequest.GetRequestStream(); //open connection
             newStream.Write(bytearraygeneratedlabel, 0, bytearraygeneratedlabel.Length); // Send the data
             newStream.Close();
-            HttpWebResponse getResponse = (HttpWebResponse)getRequest.GetResponse();// Get the response from server
-            StreamReader newStreamresponse = new StreamReader(getResponse.GetResponseStream());
-            string expressLabelOutputData = newStreamresponse.ReadToEnd();
-            return expressLabelOutputData;
+            using (HttpWebResponse getResponse = (HttpWebResponse)getRequest.GetResponse())// Get the response from server
+            using (StreamReader newStreamresponse = new StreamReader(getResponse.GetResponseStream()))
+            {
+                string expressLabelOutputData = newStreamresponse.ReadToEnd();
+                return expressLabelOutputData;
+            }
         }
 
 
@@ -296,13 +302,14 @@ namespace WLTNTNLModel
             consignment.consignmentIdentity = GetconsignmentIdentityInfo();
             // Local time formatted as yyyy-MM-ddTHH:mm:ss with no zone, for example
             // "2024-03-05T09:07:02".
+            System.DateTime now = System.DateTime.Now;
             consignment.collectionDateTime = string.Format("{0}-{1}-{2}T{3}:{4}:{5}",
-                                             System.DateTime.Now.Year.ToString("d4"),
-                                             System.DateTime.Now.Month.ToString("d2"),
-                                             System.DateTime.Now.Day.ToString("d2"),
-                                             System.DateTime.Now.Hour.ToString("d2"),
-                                             System.DateTime.Now.Minute.ToString("d2"),
-                                             System.DateTime.Now.Second.ToString("d2"));
+                                             now.Year.ToString("d4"),
+                                             now.Month.ToString("d2"),
+                                             now.Day.ToString("d2"),
+                                             now.Hour.ToString("d2"),
+                                             now.Minute.ToString("d2"),
+                                             now.Second.ToString("d2"));
             consignment.sender = GetSenderInfo();
             consignment.delivery = GetDeliveryInfo();
             consignment.product = GetProductInfo();

@@ -754,6 +754,10 @@ namespace WLTNTNLModel
                 {
                     AddSurchargeNode(package, "HAZMAT_FEE", HazSurchargeAmount / expectedPackageCount);
                 }
+                if (LQSurchargeAmount > 0)
+                {
+                    AddSurchargeNode(package, "HAZMAT_FEE", LQSurchargeAmount / expectedPackageCount);
+                }
                 if (SatDelSurchargeAmount > 0)
                 {
                     AddSurchargeNode(package, "SATURDAY_DELIVERY_FEE", SatDelSurchargeAmount / expectedPackageCount);

@@ -168,7 +168,7 @@ namespace WLTNTNLModel
                 }
             }
 
-            box7.SlowFast = String.IsNullOrEmpty(wlUniLabResponse.SlowFast.Trim()) ? "-9999" : wlUniLabResponse.SlowFast.Trim();
+            box7.SlowFast = String.IsNullOrEmpty(wlUniLabResponse.SlowFast?.Trim()) ? "-9999" : wlUniLabResponse.SlowFast.Trim();
             // Dry ice or any hazardous flag suppresses the sort split code. The hazard code is
             // chosen by precedence: HAZ, then DI, then LQ, then EQ. So a shipment flagged both M
             // and dry ice is labelled HAZ.

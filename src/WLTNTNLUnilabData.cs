@@ -10,17 +10,16 @@ namespace WLTNTNLModel
         private TNTLabel _tntLabel;
         private WLShipmentRequest _shipmentRequest;
         /// <summary>
-        /// Static, so one COM label engine instance is shared by every instance and request.
+        /// One COM label engine per instance, so requests running at the same time do not share
+        /// its fields.
         /// </summary>
-        private static dynamic unilab;
+        private dynamic unilab;
 
         public WLTNTNLUnilabData()
         {
             _genericData = WLHttpContext.GetOrResolveItem<WLTNTNLGenericData>(true);
             _tntLabel = WLContext.WLHttpContext.GetOrResolveItem<TNTLabel>(true);
-            // The ProgID is resolved on every construction, even when the shared engine already
-            // exists; it is only used for the first instance. Where no COM class is registered,
-            // the managed UniCom32.Unilab class is taken.
+            // Where no COM class is registered, the managed UniCom32.Unilab class is taken.
             Type t = Type.GetTypeFromProgID("UniCom32.Unilab") ?? Type.GetType("UniCom32.Unilab, UniCom32");
             if (unilab == null)
             {

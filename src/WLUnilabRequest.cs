@@ -141,6 +141,10 @@ namespace WLTNTNLModel
             {
                 return this.HazardousField;
             }
+            set
+            {
+                this.HazardousField = value;
+            }
         }
 
         public string InvoiceCurrency
@@ -197,6 +201,10 @@ namespace WLTNTNLModel
             {
                 return this.OptionReverseField;
             }
+            set
+            {
+                this.OptionReverseField = value;
+            }
         }
 
         public string OriginDepot
@@ -241,6 +249,10 @@ namespace WLTNTNLModel
             {
                 return this.SortBulIdReverseField;
             }
+            set
+            {
+                this.SortBulIdReverseField = value;
+            }
         }
 
         public bool ValueCodeReverse
@@ -248,6 +260,10 @@ namespace WLTNTNLModel
             get
             {
                 return this.ValueCodeReverseField;
+            }
+            set
+            {
+                this.ValueCodeReverseField = value;
             }
         }
 

@@ -76,6 +76,18 @@ namespace WLTNTNLModel.Tests
         }
 
         [Fact]
+        public void TheLimitedQuantitySurchargeIsListedWithTheOthers()
+        {
+            XDocument request = Request(r => r.Get("SpecialServices").Add(new XElement("Service", new XAttribute("id", "16777216"), new XAttribute("Name", "Dangerous Goods"), new XAttribute("Selected", "true"), new XAttribute("qualifiers", "true"),
+                new XElement("Qualifiers", new XAttribute("Selected", "0"), new XElement("Sub", new XAttribute("Id", "16777248"), "Limited quantity")))));
+
+            XElement package = Samples.Run("rate", request).Get("Package");
+
+            Assert.Equal(new[] { "FUEL_SURCHARGE:6.88", "HAZMAT_FEE:12.00", "OTHER_SURCHARGES:0.11" }, Surcharges(package));
+            Assert.Equal(12 + 6.875 + 0.11, package.Get("Published").Number("Special"), 6);
+        }
+
+        [Fact]
         public void WeightAboveTheFlatBandsIsChargedPerKiloAndVolumeWeightCounts()
         {
             // 34 kg: the 30 kg band (80.00) and 1.80 for each kilo above it.

@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using WLCrossCutting;
+using WLEnumerators;
 using WLException;
+using WLXmlWrapper;
 using Xunit;
 
 namespace WLTNTNLModel.Tests
@@ -87,6 +90,24 @@ namespace WLTNTNLModel.Tests
 
             var error = Assert.Throws<WLErrorException>(() => Samples.Run("ship", Samples.Load("ship-request.xml"), Data("10000999", "", "")));
             Assert.Equal("Tracking Number is not in the setup range.Please request additional tracking numbers from the carrier.", error.Message);
+        }
+
+        [Fact]
+        public void AHandlerThatClearsSlowFastLeavesItOffTheLabel()
+        {
+            Utilities.DataEventHandlers[WLServerEvents.HERMESUKMapUnilabResponseDTOToUnilabRes] =
+                (ref IWLXmlSerializable shipment, ref IWLXmlSerializable response) => ((WLUnilabResponse)response).SlowFast = null;
+            try
+            {
+                string label = Samples.Label(Samples.Run("ship", Samples.Load("ship-request.xml")).Get("Package"));
+
+                Assert.Contains("^FDRoutingText0: AIR AMS-DE10^FS", label);
+                Assert.DoesNotContain("SlowFast", label);
+            }
+            finally
+            {
+                Utilities.DataEventHandlers.Remove(WLServerEvents.HERMESUKMapUnilabResponseDTOToUnilabRes);
+            }
         }
 
         [Fact]
