@@ -22,7 +22,7 @@ namespace WLTNTNLModel
         {
             // Resolved once at construction, so the request must already be in the context when
             // this class is created.
-            manifestRequest = (WLManifestRequest)WLHttpContext.GetOrResolveItem<WLManifestRequest>();
+            manifestRequest = WLHttpContext.GetOrResolveItem<WLManifestRequest>();
         }
 
         public void Dispose()

@@ -38,7 +38,7 @@ namespace WLTNTNLModel
         /// </summary>
         public WLTNTNLExpressLabelData()
         {
-            _genericData = (WLTNTNLGenericData)WLHttpContext.GetOrResolveItem<WLTNTNLGenericData>();
+            _genericData = WLHttpContext.GetOrResolveItem<WLTNTNLGenericData>();
             _tntLabel = WLHttpContext.GetOrResolveItem<TNTLabel>();
             shipmentRequest = WLHttpContext.GetOrResolveItem<WLShipmentRequest>();
             _expressLabelRequest = WLHttpContext.GetOrResolveItem<labelRequest>();
@@ -58,8 +58,8 @@ namespace WLTNTNLModel
                 labelRequest tntnlExpressLabelRequest = new labelRequest();
                 tntnlExpressLabelRequest.consignment = GetConsignment();
 
-                IWLXmlSerializable xmlDataExpressLabelRequestType = (IWLXmlSerializable)tntnlExpressLabelRequest;
-                IWLXmlSerializable xmlDataType = (IWLXmlSerializable)shipmentRequest;
+                IWLXmlSerializable xmlDataExpressLabelRequestType = tntnlExpressLabelRequest;
+                IWLXmlSerializable xmlDataType = shipmentRequest;
 
                 // Event handlers may replace both objects by ref, so they are read back and stored
                 // in the context again.

@@ -328,8 +328,8 @@ namespace WLTNTNLModel
             {
                 // OriginDepot and OriginDepotCity must be non-null, or Trim throws before the
                 // missing-configuration error can be raised.
-                OriginDepotCode = TNTNLCObj.OriginDepot.Trim().ToUpper().ToString(CultureInfo.InvariantCulture);
-                OriginDepot = TNTNLCObj.OriginDepotCity.Trim().ToString(CultureInfo.InvariantCulture);
+                OriginDepotCode = TNTNLCObj.OriginDepot.Trim().ToUpper();
+                OriginDepot = TNTNLCObj.OriginDepotCity.Trim();
                 EconomyVolFactor = TNTNLCObj.VolFactEconomy;
                 ExpressVolFactor = TNTNLCObj.VolFactExpress;
                 IntVolFactor = TNTNLCObj.VolFactInternational;
@@ -719,7 +719,7 @@ namespace WLTNTNLModel
             // Surcharges are worked out only when the package that is being processed brings the
             // count up to the expected total, so they are charged once per shipment and not once
             // per package call.
-            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 // Special charges must run before the fuel surcharge. Both add to SpecialRate,
                 // while fuel is worked out only from PubBaseRate, not from the other surcharges.
@@ -907,7 +907,7 @@ namespace WLTNTNLModel
             {
                 if (TNTRatesObj.RateUnit == 0)
                 {
-                    PubBaseRate = Convert.ToDouble(TNTRatesObj.Rate);
+                    PubBaseRate = TNTRatesObj.Rate;
                 }
                 else
                 {
@@ -984,7 +984,7 @@ namespace WLTNTNLModel
                 // A computed rate of zero is treated as a missing rate rather than a free
                 // shipment.
                 if (Math.Abs(PubBaseRate - 0.0) < double.Epsilon)
-                    throw new WLErrorException(WLTNTNLErrorCode.ErrorRateUnitNotFound, true, WLLogSource.GenericLibraryExecuteRate); ;
+                    throw new WLErrorException(WLTNTNLErrorCode.ErrorRateUnitNotFound, true, WLLogSource.GenericLibraryExecuteRate);
                 DisBaseRate = PubBaseRate;
             }
             else
@@ -1144,7 +1144,7 @@ namespace WLTNTNLModel
             if (specialService != null)
             {
                 PriorityFlag = true;
-                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
                 {
                     PriorityScFlag = true;
                 }
@@ -1163,7 +1163,7 @@ namespace WLTNTNLModel
                 SaturdayDeliveryFlag = true;
                 // The Saturday surcharge is flagged only when the expected package count is
                 // reached, so it is charged once.
-                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
                 {
                     SaturdayDeliveryScFlag = true;
                 }
@@ -1185,7 +1185,7 @@ namespace WLTNTNLModel
                 // rejects.
                 double.TryParse(specialService.Value.Value, out double dryIceWeight);
                 DryIceWeight = dryIceWeight;
-                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+                if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
                 {
                     DryIceScFlag = true;
                 }
@@ -1218,7 +1218,7 @@ namespace WLTNTNLModel
                     }
                     // The surcharge flag is set for any selected dangerous goods sub-option, not
                     // just the three known ids, and only on the last expected package.
-                    if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+                    if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
                     {
                         HazardouseScFlag = true;
                     }
@@ -1252,7 +1252,7 @@ namespace WLTNTNLModel
             {
                 // The selected qualifier index must be in range; only the selected sub-option's id
                 // is returned.
-                result = service.Qualifiers.Sub[(((int)service.Qualifiers.Selected))].Id;
+                result = service.Qualifiers.Sub[service.Qualifiers.Selected].Id;
             }
             return result;
         }

@@ -61,7 +61,7 @@ namespace WLTNTNLModel
             // Shipment-level weight and rates are filled only for a multi-package request whose
             // packages have all arrived; a single package carries its totals on its package
             // result.
-            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 shipmentResponse.Ship.BilledWeight = _genericData.Weight.FromDoubleToFormattedString("F2");
                 shipmentResponse.Ship.Published.BaseString = _genericData.PubBaseRate.FromDoubleToFormattedString("F2");
@@ -78,7 +78,7 @@ namespace WLTNTNLModel
 
             // Surcharges are added only once the package list is complete, so a partial request
             // gets none.
-            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 _genericData.GetSurcharges(shipmentResponse, shipmentRequest.ExpectedPackageCount);
             }
@@ -105,7 +105,7 @@ namespace WLTNTNLModel
                 // With several packages the weight is split evenly, and the last package absorbs
                 // the rounding remainder. For example, 10 kg over 3 packages gives 3.333… for
                 // orders 1 and 2, and the remainder for order 3, so the total stays exactly 10.
-                if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.Package.Count.ToInt() > 1)
+                if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.Package.Count > 1)
                 {
                     if (package.PackageOrder < shipmentRequest.ExpectedPackageCount)
                     {
@@ -151,7 +151,7 @@ namespace WLTNTNLModel
             double specialRate = 0.0;
             // Charges are split only when every expected package is present; otherwise each
             // package receives the full shipment rates.
-            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 if (packageOrder < shipmentRequest.ExpectedPackageCount)
                 {

@@ -80,7 +80,7 @@ namespace WLTNTNLModel
             shipmentResponse.Ship.CarrierCode = shipmentRequest.ShipVia.SelectedSubItem.Code;
             shipmentResponse.Ship.Server = shipmentRequest.ShipVia.SelectedSubItem.Engine;
             // Shipment-level totals are filled only for a complete multi-package request.
-            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 shipmentResponse.Ship.BilledWeight = _genericData.Weight.FromDoubleToFormattedString("F2");
                 shipmentResponse.Ship.Published.BaseString = _genericData.PubBaseRate.FromDoubleToFormattedString("F2");
@@ -92,7 +92,7 @@ namespace WLTNTNLModel
             SetValueToPackgeResult();
 
             // Surcharges are added only once all expected packages are in the request.
-            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 _genericData.GetSurcharges(shipmentResponse, shipmentRequest.ExpectedPackageCount);
             }
@@ -120,7 +120,7 @@ namespace WLTNTNLModel
                 // With several packages the weight is split evenly, and the last one takes the
                 // remainder so the parts sum to Weight; for example, 9 kg over 3 packages gives 3
                 // kg each.
-                if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.Package.Count.ToInt() > 1)
+                if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.Package.Count > 1)
                 {
                     if (package.PackageOrder < shipmentRequest.ExpectedPackageCount)
                     {
@@ -204,7 +204,7 @@ namespace WLTNTNLModel
             double specialRate = 0.0;
             // Charges are split only when every expected package is present; otherwise each
             // package carries the full rates.
-            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+            if (shipmentRequest.ExpectedPackageCount > 1 && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 if (packageOrder < shipmentRequest.ExpectedPackageCount)
                 {

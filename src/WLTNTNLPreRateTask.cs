@@ -71,7 +71,7 @@ namespace WLTNTNLModel
             // The guarantee check runs only for prepaid shipments, and only once the full set of
             // packages is present.
             if (shipmentRequest.PaymentType.Selected == (int)PaymentType.Prepaid
-                && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())
+                && shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)
             {
                 _genericData.CheckGTE(shipmentRequest); //To check GTE
             }

@@ -126,7 +126,7 @@ namespace WLTNTNLModel
                 expressLabelData.ValidateWithExpressLabel();
             }
             //Checks whether Return label or not.
-            if (((shipmentRequest.PaymentType.Selected == WLConstant.REFERENCE_FROM) && (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count.ToInt())))
+            if (((shipmentRequest.PaymentType.Selected == WLConstant.REFERENCE_FROM) && (shipmentRequest.ExpectedPackageCount == shipmentRequest.Package.Count)))
             {
                 // This only runs for "reference from" payment, and only once the request holds as
                 // many packages as expected. So it happens once per shipment, on its last package,

@@ -59,16 +59,16 @@ namespace WLTNTNLModel
         {
             // A service containing "G" is split after its first "G": for "XG12" the product
             // becomes "12" and the division "G".
-            if (((SelectionField<ShipmentShipVia, WLXmlWrapper.WLShipVia>)shipmentRequest.ShipVia).SelectedSubItem.Service.Contains("G"))
+            if (shipmentRequest.ShipVia.SelectedSubItem.Service.Contains("G"))
             {
-                unilab.Product = ((SelectionField<ShipmentShipVia, WLXmlWrapper.WLShipVia>)shipmentRequest.ShipVia).SelectedSubItem.Service.Substring(((SelectionField<ShipmentShipVia, WLXmlWrapper.WLShipVia>)shipmentRequest.ShipVia).SelectedSubItem.Service.IndexOf("G", StringComparison.Ordinal) + 1);
+                unilab.Product = shipmentRequest.ShipVia.SelectedSubItem.Service.Substring(shipmentRequest.ShipVia.SelectedSubItem.Service.IndexOf("G", StringComparison.Ordinal) + 1);
                 unilab.Division = "G";
             }
             else
             {
                 unilab.Division = _genericData.DivisionCode;
                 _genericData.Domestic = true;
-                unilab.Product = ((SelectionField<ShipmentShipVia, WLXmlWrapper.WLShipVia>)shipmentRequest.ShipVia).SelectedSubItem.Service;
+                unilab.Product = shipmentRequest.ShipVia.SelectedSubItem.Service;
             }
             
         }
