@@ -160,14 +160,13 @@ namespace WLTNTNLModel
             if (tntExpressLabelResponse.consignment.consignmentLabelData.collectionDate != null)
             {
 
-                // A failed parse still sets TcollectionDate to DateTime.MinValue, so the label
+                // A failed parse still sets parsedCollectionDate to DateTime.MinValue, so the label
                 // shows "1 Jan 1" in an English culture.
-                DateTime TcollectionDate = DateTime.Now;
-                DateTime.TryParse(tntExpressLabelResponse.consignment.consignmentLabelData.collectionDate.ToString(), out TcollectionDate);
+                DateTime.TryParse(tntExpressLabelResponse.consignment.consignmentLabelData.collectionDate.ToString(), out DateTime parsedCollectionDate);
 
                 // Day without padding, abbreviated month in the current culture, then year, for
                 // example "5 Mar 2024".
-                string collectionDate = string.Format("{0} {1} {2}", TcollectionDate.Day, CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(TcollectionDate.Month), TcollectionDate.Year);
+                string collectionDate = string.Format("{0} {1} {2}", parsedCollectionDate.Day, CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(parsedCollectionDate.Month), parsedCollectionDate.Year);
 
                 _tntLabel.CollectionDate = collectionDate;
             }
@@ -283,8 +282,7 @@ namespace WLTNTNLModel
             using (HttpWebResponse getResponse = (HttpWebResponse)getRequest.GetResponse())// Get the response from server
             using (StreamReader newStreamresponse = new StreamReader(getResponse.GetResponseStream()))
             {
-                string expressLabelOutputData = newStreamresponse.ReadToEnd();
-                return expressLabelOutputData;
+                return newStreamresponse.ReadToEnd();
             }
         }
 

@@ -444,7 +444,6 @@ namespace WLTNTNLModel
             // is reported as "not selected" rather than thrown.
             try
             {
-                StringBuilder invalidSpecialServices = new StringBuilder();
                 var specialServices = shipmentRequest.FirstPackage.SpecialServices.Service.Where(specialService => specialService.Selected == true).ToList();
                 foreach (ShipmentPackageSpecialServicesService service in specialServices)
                 {
@@ -625,8 +624,7 @@ namespace WLTNTNLModel
         public void GetDeclaredValue(WLShipmentRequest shipmentRequest)
         {
             // A value that does not parse becomes 0 and falls back to the per-line sum.
-            Double.TryParse(shipmentRequest.DeclaredValue.ToString(), out Double decValue);
-            Double declaredValue = decValue;
+            Double.TryParse(shipmentRequest.DeclaredValue.ToString(), out Double declaredValue);
             if (declaredValue <= 0)
             {
                 // The per-line sum is used only when a single package is expected; otherwise
@@ -659,8 +657,7 @@ namespace WLTNTNLModel
             // including an empty one.
             foreach (ShipmentPackagePackageDetailsDetails description in shipmentRequest.FirstPackage.PackageDetails.Details)
             {
-                string unnumber = description.DGUNNumber;
-                DGUnNumber = unnumber;
+                DGUnNumber = description.DGUNNumber;
             }
         }
 

@@ -146,7 +146,7 @@ namespace WLTNTNLModel
             try
             {
                 //Test connection string by querying connect string table
-                var zone = dataAccess.ComplexQuery<TNTZones>(
+                dataAccess.ComplexQuery<TNTZones>(
                     x => x.Zone != string.Empty).FirstOrDefault();
             }
             catch (WLException.WLErrorException exception)

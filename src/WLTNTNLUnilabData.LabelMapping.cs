@@ -29,10 +29,9 @@ namespace WLTNTNLModel
 
         private void WriteUnilabInputFile()
         {
-            int unilabColumnsCount = 0;
             string unilabRequestText = string.Empty;
             dynamic unilabFields = unilab.Fields;
-            unilabColumnsCount = unilabFields.Count;
+            int unilabColumnsCount = unilabFields.Count;
             for (int i = 0; i < unilabColumnsCount; i++)
             {
                 // Each field is written as "Name:Value" followed by CRLF, in the order the fields
