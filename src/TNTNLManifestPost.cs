@@ -64,7 +64,7 @@ namespace WLTNTNLModel
 
                 var transmitter = new WLTNTNLTransmitManifestFile();
 
-                transmitter.TransmitFile(1, carrierAccountId, null, manifestFile, manifestRequest.id.ToInt());
+                transmitter.TransmitFile((int)WLTNL_WLSource.WLDatabase, carrierAccountId, null, manifestFile, manifestRequest.id.ToInt());
 
                 // "0" marks success; any exception sets "-1" and is logged rather than rethrown,
                 // so callers must check TransStatus.

@@ -405,7 +405,7 @@ namespace WLTNTNLModel
                 {
                     long specialServiceId;
                     long.TryParse(specialService.Split('(')[0].Trim(), out specialServiceId);
-                    if (specialServiceId == 16777264 || specialServiceId == 16777220 || specialServiceId == 16777248)
+                    if (specialServiceId == (long)WLOptions.DangerousGoodsExceptedQuantity || specialServiceId == (long)WLOptions.DangerousGoodsHazardous || specialServiceId == (long)WLOptions.DangerousGoodsLimitedQuantity)
                     {
                         containsHazardGoods = 1;
                     }
@@ -428,36 +428,36 @@ namespace WLTNTNLModel
                 long specialServiceId;
                 long.TryParse(value.Split('(')[0].Trim(), out specialServiceId);
 
-                // This id is mapped to 999 so that it yields the "PR" code below.
+                // This id is mapped to the priority id so that it yields the "PR" code below.
                 if (specialServiceId == 8589934592)
-                    specialServiceId = 999;
+                    specialServiceId = (long)WLOptions.Priority;
 
                 // This is a plain substring test on the whole input, so any entry whose text
                 // contains these digits suppresses "DI".
-                bool isDocSpecService = input.Contains(16777220.ToString());
+                bool isDocSpecService = input.Contains(((long)WLOptions.DangerousGoodsHazardous).ToString());
 
-                if (specialServiceId == 16777220)
+                if (specialServiceId == (long)WLOptions.DangerousGoodsHazardous)
                 {
                     serviceCode.Replace("HZ ", string.Empty);
                     serviceCode.Append("HZ ");
                 }
-                if (specialServiceId == 1024 && !isDocSpecService)
+                if (specialServiceId == (long)WLOptions.DryIce && !isDocSpecService)
                 {
                     serviceCode.Replace("DI ", string.Empty);
                     serviceCode.Append("DI ");
                 }
-                if (specialServiceId == 16777248)
+                if (specialServiceId == (long)WLOptions.DangerousGoodsLimitedQuantity)
                 {
                     serviceCode.Replace("LQ ", string.Empty);
                     serviceCode.Append("LQ ");
                 }
-                if (specialServiceId == 16777264)
+                if (specialServiceId == (long)WLOptions.DangerousGoodsExceptedQuantity)
                 {
                     serviceCode.Replace("EQ ", string.Empty);
                     serviceCode.Append("EQ ");
                 }
 
-                if (specialServiceId == 999)
+                if (specialServiceId == (long)WLOptions.Priority)
                 {
                     serviceCode.Replace("PR ", string.Empty);
                     serviceCode.Append("PR ");

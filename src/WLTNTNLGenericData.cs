@@ -447,7 +447,7 @@ namespace WLTNTNLModel
                 var specialServices = shipmentRequest.FirstPackage.SpecialServices.Service.Where(specialService => specialService.Selected == true).ToList();
                 foreach (ShipmentPackageSpecialServicesService service in specialServices)
                 {
-                    if (service.id == "16777216")
+                    if (service.id == Convert.ToString((long)WLOptionGroups.HazourdousCode))
                     {
                         return true;
                     }
@@ -1137,7 +1137,7 @@ namespace WLTNTNLModel
         private void GetPriority(WLShipmentRequest shipmentRequest)
         {
             var specialService = shipmentRequest.FirstPackage.SpecialServices.Service.FirstOrDefault(x => x.Selected == true &&
-                                                                                                         (x.id == Convert.ToString(999L) || x.CustomId == Convert.ToString(999L)));
+                                                                                                         (x.id == Convert.ToString((long)WLOptions.Priority) || x.CustomId == Convert.ToString((long)WLOptions.Priority)));
             if (specialService != null)
             {
                 PriorityFlag = true;
@@ -1154,7 +1154,7 @@ namespace WLTNTNLModel
         private void GetSaturDayDelivery(WLShipmentRequest shipmentRequest)
         {
             var specialService = shipmentRequest.FirstPackage.SpecialServices.Service.FirstOrDefault(x => x.Selected == true &&
-                                                                                                         (x.id == Convert.ToString(2048L) || x.CustomId == Convert.ToString(2048L)));
+                                                                                                         (x.id == Convert.ToString((long)WLOptions.SaturdayDelivery) || x.CustomId == Convert.ToString((long)WLOptions.SaturdayDelivery)));
             if (specialService != null)
             {
                 SaturdayDeliveryFlag = true;
@@ -1174,7 +1174,7 @@ namespace WLTNTNLModel
         private void GetDryIce(WLShipmentRequest shipmentRequest)
         {
             var specialService = shipmentRequest.FirstPackage.SpecialServices.Service.FirstOrDefault(x => x.Selected == true &&
-                                                                                                         (x.id == Convert.ToString(1024L) || x.CustomId == Convert.ToString(1024L)));
+                                                                                                         (x.id == Convert.ToString((long)WLOptions.DryIce) || x.CustomId == Convert.ToString((long)WLOptions.DryIce)));
             if (specialService != null)
             {
                 DryIceFlag = true;
@@ -1201,15 +1201,15 @@ namespace WLTNTNLModel
                 string DGId = GetIdOfSelectedSubService(specialService);
                 if (!string.IsNullOrEmpty(DGId))
                 {
-                    if (DGId == Convert.ToString(16777220))
+                    if (DGId == Convert.ToString((long)WLOptions.DangerousGoodsHazardous))
                     {
                         HazardouseMFlag = true;
                     }
-                    else if (DGId == Convert.ToString(16777264))
+                    else if (DGId == Convert.ToString((long)WLOptions.DangerousGoodsExceptedQuantity))
                     {
                         HazardouseEQFlag = true;
                     }
-                    else if (DGId == Convert.ToString(16777248))
+                    else if (DGId == Convert.ToString((long)WLOptions.DangerousGoodsLimitedQuantity))
                     {
                         HazardouseLQFlag = true;
                     }
