@@ -218,11 +218,11 @@ namespace WLTNTNLModel
                 Utilities.MapValues(articleDetail, ref articleDetailsDataContract);
                 // The weight unit is upper-cased because the raw value can come in any case.
                 articleDetailsDataContract.Weight_UOM = articleDetail.WeightUOM.ToUpper();
-                var articleDetails10 = new WLEdiArticleDetails
+                var ediArticleDetails = new WLEdiArticleDetails
                 {
                     ArticleDetail = articleDetailsDataContract
                 };
-                articleDetailsList.Add(articleDetails10);
+                articleDetailsList.Add(ediArticleDetails);
             }
 
             return articleDetailsList;
@@ -473,7 +473,7 @@ namespace WLTNTNLModel
         /// </summary>
         private bool IsOriginInEU(VwTNTEdiShipDetail shipDetail)
         {
-            bool organEu = true;
+            bool originInEu = true;
             var ecAndEhCountries = dataAccess.GetLinqSource<EC>()
                                                .Where(ec => ec.CountryCode.ToUpper() == shipDetail.ReceiverCountry.ToUpper())
                                                .Select(ec => new EC()
@@ -491,7 +491,7 @@ namespace WLTNTNLModel
                 {
                     if (!string.IsNullOrEmpty(record.ExceptionCity) && shipDetail.ReceiverCity == record.ExceptionCity)
                     {
-                        organEu = false;
+                        originInEu = false;
                     }
                     // The zip range is checked only for FR receivers, and only on rows that have
                     // an exception city and both zip bounds. A zip that does not parse becomes 0.
@@ -504,16 +504,16 @@ namespace WLTNTNLModel
                         int.TryParse(record.ExceptionMinZip, out exMinZip);
                         if (exMinZip <= receiverZip && exMaxZip >= receiverZip)
                         {
-                            organEu = false;
+                            originInEu = false;
                         }
                     }
                     // These countries have rows in the EC table but count as outside the EU.
-                    if (organEu)
+                    if (originInEu)
                     {
                         var countryCode = shipDetail.ReceiverCountry.ToUpper();
                         if (countryCode == "NO" || countryCode == "CH" || countryCode == "GB3" || countryCode == "AX" || countryCode == "IC")
                         {
-                            organEu = false;
+                            originInEu = false;
                         }
                     }
 
@@ -521,10 +521,10 @@ namespace WLTNTNLModel
             }
             else
             {
-                organEu = false;
+                originInEu = false;
             }
 
-            return organEu;
+            return originInEu;
         }
 
     }

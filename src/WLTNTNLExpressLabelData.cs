@@ -265,24 +265,24 @@ namespace WLTNTNLModel
                 throw new Exception("Invalid Authentication Information.");
             }
             string postdata = tntnlExpressLabelRequest.GetXml(false);
-            var _systemParameters = WLHttpContext.GetOrResolveItem<IWLSystemParameters>();
-            HttpWebRequest getRequest = (HttpWebRequest)WebRequest.Create(_systemParameters.GetSystemParameter(WLSystemParameterEnum.TNTNLWebExpressLabelApi).Trim());
-            getRequest.Proxy = new WebProxy();
+            var systemParameters = WLHttpContext.GetOrResolveItem<IWLSystemParameters>();
+            HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(systemParameters.GetSystemParameter(WLSystemParameterEnum.TNTNLWebExpressLabelApi).Trim());
+            webRequest.Proxy = new WebProxy();
             // Encoding.Default is the system ANSI code page, so the byte count differs from the
             // string length for non-ASCII text.
-            byte[] bytearraygeneratedlabel = Encoding.Default.GetBytes(postdata);
-            getRequest.Method = "POST";
+            byte[] postBytes = Encoding.Default.GetBytes(postdata);
+            webRequest.Method = "POST";
             // ContentLength counts the encoded bytes, so it matches the body for non-ASCII text too.
-            getRequest.ContentLength = bytearraygeneratedlabel.Length;
-            getRequest.ContentType = "text/xml";
-            getRequest.Credentials = new NetworkCredential(_genericData.userName, _genericData.sitePassword);
-            Stream newStream = getRequest.GetRequestStream(); //open connection
-            newStream.Write(bytearraygeneratedlabel, 0, bytearraygeneratedlabel.Length); // Send the data
-            newStream.Close();
-            using (HttpWebResponse getResponse = (HttpWebResponse)getRequest.GetResponse())// Get the response from server
-            using (StreamReader newStreamresponse = new StreamReader(getResponse.GetResponseStream()))
+            webRequest.ContentLength = postBytes.Length;
+            webRequest.ContentType = "text/xml";
+            webRequest.Credentials = new NetworkCredential(_genericData.userName, _genericData.sitePassword);
+            Stream requestStream = webRequest.GetRequestStream(); //open connection
+            requestStream.Write(postBytes, 0, postBytes.Length); // Send the data
+            requestStream.Close();
+            using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())// Get the response from server
+            using (StreamReader responseReader = new StreamReader(webResponse.GetResponseStream()))
             {
-                return newStreamresponse.ReadToEnd();
+                return responseReader.ReadToEnd();
             }
         }
 
@@ -297,7 +297,7 @@ namespace WLTNTNLModel
 
 
             consignment.key = shipmentRequest.InvoiceNumber;
-            consignment.consignmentIdentity = GetconsignmentIdentityInfo();
+            consignment.consignmentIdentity = GetConsignmentIdentityInfo();
             // Local time formatted as yyyy-MM-ddTHH:mm:ss with no zone, for example
             // "2024-03-05T09:07:02".
             System.DateTime now = System.DateTime.Now;
@@ -360,14 +360,14 @@ namespace WLTNTNLModel
 
         }
 
-        private labelRequestConsignmentConsignmentIdentity GetconsignmentIdentityInfo()
+        private labelRequestConsignmentConsignmentIdentity GetConsignmentIdentityInfo()
         {
-            labelRequestConsignmentConsignmentIdentity conSignmentIdentity = new labelRequestConsignmentConsignmentIdentity();
+            labelRequestConsignmentConsignmentIdentity consignmentIdentity = new labelRequestConsignmentConsignmentIdentity();
 
-            conSignmentIdentity.consignmentNumber = shipmentRequest.InvoiceNumber;
-            conSignmentIdentity.customerReference = shipmentRequest.CustomerCode;
+            consignmentIdentity.consignmentNumber = shipmentRequest.InvoiceNumber;
+            consignmentIdentity.customerReference = shipmentRequest.CustomerCode;
 
-            return conSignmentIdentity;
+            return consignmentIdentity;
         }
 
         private labelRequestConsignmentPieceLine GetPieceLineInfo()

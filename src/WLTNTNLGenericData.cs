@@ -404,23 +404,23 @@ namespace WLTNTNLModel
             var specialServices = shipmentRequest.FirstPackage.SpecialServices.Service.Where(specialService => specialService.Selected == true).ToList();
             foreach (ShipmentPackageSpecialServicesService service in specialServices)
             {
-                WLOptions idktc;
-                Enum.TryParse(service.id, out idktc);
+                WLOptions serviceOption;
+                Enum.TryParse(service.id, out serviceOption);
 
                 // Id text that does not parse leaves the enum at its default value. Id 8589934592
                 // is always accepted. For a qualified service, the selected sub-option decides
                 // whether it is valid.
-                if (!WLTNTNLConstant.ValidTNTNLOptions.Contains(idktc) && service.id != "8589934592")
+                if (!WLTNTNLConstant.ValidTNTNLOptions.Contains(serviceOption) && service.id != "8589934592")
                 {
                     if (service.qualifiers)
                     {
-                        ShipmentPackageSpecialServicesServiceQualifiersSub idktq = service.Qualifiers.Sub[service.Qualifiers.Selected];
+                        ShipmentPackageSpecialServicesServiceQualifiersSub selectedSub = service.Qualifiers.Sub[service.Qualifiers.Selected];
 
-                        WLOptions quals;
-                        Enum.TryParse(idktq.Id, out quals);
+                        WLOptions subOption;
+                        Enum.TryParse(selectedSub.Id, out subOption);
 
-                        if (!WLTNTNLConstant.ValidTNTNLOptions.Contains(quals))
-                            invalidSpecialServices.Append(service.Name + "-" + idktq.Value + "\r\n");
+                        if (!WLTNTNLConstant.ValidTNTNLOptions.Contains(subOption))
+                            invalidSpecialServices.Append(service.Name + "-" + selectedSub.Value + "\r\n");
                     }
                     else
                         invalidSpecialServices.Append(service.Name + "\r\n");
@@ -998,14 +998,14 @@ namespace WLTNTNLModel
             try
             {
                 IWLDataAccess _IWLDataAccess = WLHttpContext.GetOrResolveItem<IWLDataAccess>(true);
-                string countyrCode = shipmentRequest.Country.Value;
+                string countryCode = shipmentRequest.Country.Value;
                 string city = shipmentRequest.City;
                 // A zip that is not all digits parses to 0, which then only falls inside ranges
                 // that include 0 or catch-all rows.
                 int.TryParse(shipmentRequest.Zip, out int selectedZipCode);
                 // A zone row matches when its city text contains the destination city or contains
                 // "ALL", so a short city name can match longer city entries.
-                var zoneList = _IWLDataAccess.GetLinqSource<TNTZones>().Where(zone => zone.CountryCode == countyrCode && (zone.City.Contains(city) || zone.City.Contains("ALL"))).Select(zone => new TNTZones() { CountryCode = zone.CountryCode, CountryName = zone.CountryName, Zone = zone.Zone, ZipMax = zone.ZipMax, ZipMin = zone.ZipMin, City = zone.City }).ToList();
+                var zoneList = _IWLDataAccess.GetLinqSource<TNTZones>().Where(zone => zone.CountryCode == countryCode && (zone.City.Contains(city) || zone.City.Contains("ALL"))).Select(zone => new TNTZones() { CountryCode = zone.CountryCode, CountryName = zone.CountryName, Zone = zone.Zone, ZipMax = zone.ZipMax, ZipMin = zone.ZipMin, City = zone.City }).ToList();
                 if (zoneList.Count > 0)
                 {
                     foreach (TNTZones item in zoneList)

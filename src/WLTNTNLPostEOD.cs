@@ -59,19 +59,19 @@ namespace WLTNTNLModel
 
         private void SetReportData()
         {
-            int EODId = 0;
+            int eodId = 0;
 
-            ICrystalReportHandler CrystalReportHandler = WLHttpContext.GetOrResolveItem<ICrystalReportHandler>();
+            ICrystalReportHandler crystalReportHandler = WLHttpContext.GetOrResolveItem<ICrystalReportHandler>();
 
-            // A non-numeric id leaves EODId at 0, which is then passed as the manifest id.
-            int.TryParse(_manifestRequest.id, out EODId);
+            // A non-numeric id leaves eodId at 0, which is then passed as the manifest id.
+            int.TryParse(_manifestRequest.id, out eodId);
 
-            CrystalReportHandler.ManifestID = EODId;
+            crystalReportHandler.ManifestID = eodId;
             // Reports come back Base64 encoded so they can be carried in the API response.
-            CrystalReportHandler.NeedCrystalReportToBase64Conversion = true;
-            CrystalReportHandler.RatingEngineName = WLRatingEngine.TNT_NEW_LABEL;
+            crystalReportHandler.NeedCrystalReportToBase64Conversion = true;
+            crystalReportHandler.RatingEngineName = WLRatingEngine.TNT_NEW_LABEL;
 
-            _wlApiManifestRespose.ManifestReports = CrystalReportHandler.Execute();
+            _wlApiManifestRespose.ManifestReports = crystalReportHandler.Execute();
         }
 
         private void SetMiscFields()

@@ -263,15 +263,15 @@ namespace WLTNTNLModel
             // template.
             string labelType = SetLabelParameters();
             customLabelGenerator.Xml = _tntLabel.GetXml();
-            string LabelData = customLabelGenerator.GetTntNlLabel(labelType);
+            string labelData = customLabelGenerator.GetTntNlLabel(labelType);
 
             // An empty or null result is returned as is, without base64 encoding.
-            if (!string.IsNullOrEmpty(LabelData))
+            if (!string.IsNullOrEmpty(labelData))
             {
-                LabelData = Utilities.Base64Encode(LabelData);
+                labelData = Utilities.Base64Encode(labelData);
             }
 
-            return LabelData;
+            return labelData;
         }
 
         /// <summary>

@@ -29,8 +29,8 @@ namespace WLTNTNLModel
             // created.
             TestConnectionString();
 
-            WLTNTNLEdi _edi = new WLTNTNLEdi();
-            _edi.CreateConsignmentManifestFile();
+            WLTNTNLEdi edi = new WLTNTNLEdi();
+            edi.CreateConsignmentManifestFile();
         }
 
         #endregion

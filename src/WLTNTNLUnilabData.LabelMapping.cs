@@ -4,27 +4,27 @@ namespace WLTNTNLModel
 {
     public partial class WLTNTNLUnilabData
     {
-        private void MapUnilabTOUnilabXmlFields(WLUnilabRequest UnilabRequest, WLXmlWrapper.WLShipmentRequest shipmentRequest)
+        private void MapShipmentToUnilabRequest(WLUnilabRequest unilabRequest, WLXmlWrapper.WLShipmentRequest shipmentRequest)
         {
             // Flags and amounts are sent as their ToString text, not as typed values.
-            UnilabRequest.LatePickupFlag = _genericData.LatePickupFlag.ToString();
-            UnilabRequest.DispatchDate = shipmentRequest.FirstPackage.ShipOnDate;
-            UnilabRequest.PickupDate = shipmentRequest.FirstPackage.ShipOnDate;
-            UnilabRequest.InvoiceCurrency = shipmentRequest.CurrencyType;
-            UnilabRequest.DestinationTown = shipmentRequest.City;
-            UnilabRequest.DestinationPostCode = shipmentRequest.Zip;
-            UnilabRequest.DestinationCountryId = shipmentRequest.Country.Value;
-            UnilabRequest.OriginDepot = _genericData.OriginDepotCode;
-            UnilabRequest.LaroseDepot = _genericData.OriginDepotCode;
+            unilabRequest.LatePickupFlag = _genericData.LatePickupFlag.ToString();
+            unilabRequest.DispatchDate = shipmentRequest.FirstPackage.ShipOnDate;
+            unilabRequest.PickupDate = shipmentRequest.FirstPackage.ShipOnDate;
+            unilabRequest.InvoiceCurrency = shipmentRequest.CurrencyType;
+            unilabRequest.DestinationTown = shipmentRequest.City;
+            unilabRequest.DestinationPostCode = shipmentRequest.Zip;
+            unilabRequest.DestinationCountryId = shipmentRequest.Country.Value;
+            unilabRequest.OriginDepot = _genericData.OriginDepotCode;
+            unilabRequest.LaroseDepot = _genericData.OriginDepotCode;
             // The weight is converted to an integer before it is sent, so any fraction is not kept
             // as it is.
-            UnilabRequest.GrossWeight = _genericData.Weight.ToInt();
-            UnilabRequest.NumberOfPieces = shipmentRequest.ExpectedPackageCount;
+            unilabRequest.GrossWeight = _genericData.Weight.ToInt();
+            unilabRequest.NumberOfPieces = shipmentRequest.ExpectedPackageCount;
             // The piece number is taken from the last package in the list. An empty Package list
             // throws here.
-            UnilabRequest.PieceNumber = shipmentRequest.Package[shipmentRequest.Package.Count - 1].PackageOrder;
-            UnilabRequest.ClientAccount = shipmentRequest.ShipVia.SelectedSubItem.Accountnumber;
-            UnilabRequest.InvoiceValue = _genericData.DeclaredValue.ToString();
+            unilabRequest.PieceNumber = shipmentRequest.Package[shipmentRequest.Package.Count - 1].PackageOrder;
+            unilabRequest.ClientAccount = shipmentRequest.ShipVia.SelectedSubItem.Accountnumber;
+            unilabRequest.InvoiceValue = _genericData.DeclaredValue.ToString();
         }
 
         private void WriteUnilabInputFile()

@@ -16,7 +16,7 @@ namespace WLTNTNLModel
             {
                 WLUnilabRequest unilabRequest = new WLUnilabRequest();
 
-                MapUnilabTOUnilabXmlFields(unilabRequest, shipmentRequest);
+                MapShipmentToUnilabRequest(unilabRequest, shipmentRequest);
 
                 IWLXmlSerializable tempUnilabRequest = unilabRequest;
                 IWLXmlSerializable tempShipmentRequest = shipmentRequest;
