@@ -516,8 +516,8 @@ namespace WLTNTNLModel
             string origCountry = shipmentRequest.Site.SiteCountry.ToString(CultureInfo.InvariantCulture);
             string origCity = shipmentRequest.Site.SiteCity.ToString(CultureInfo.InvariantCulture);
             string origZip = shipmentRequest.Site.SiteZip.ToString(CultureInfo.InvariantCulture);
-            OriginInEC = GetOrginInEU(origCity, origZip, origCountry);
-            DestinationInEC = GetOrginInEU(destCity, destZip, destCountry);
+            OriginInEC = IsInEU(origCity, origZip, origCountry);
+            DestinationInEC = IsInEU(destCity, destZip, destCountry);
         }
         /// <summary>
         /// Method to  calculate the publish weight 
@@ -1089,13 +1089,13 @@ namespace WLTNTNLModel
         }
 
         /// <summary>
-        /// method is used to check whether the origin is in europe or not
+        /// method is used to check whether the place is in europe or not
         /// </summary>
         /// <param name="City"></param>
         /// <param name="Zip"></param>
         /// <param name="Country"></param>
         /// <returns></returns>
-        private bool GetOrginInEU(string City, string Zip, string Country)
+        private bool IsInEU(string City, string Zip, string Country)
         {
             IWLDataAccess _IWLDataAccess = WLHttpContext.GetOrResolveItem<IWLDataAccess>(true);
             // A country with no EC rows counts as outside the EU. A city match on any row makes it
